@@ -31,8 +31,8 @@ internal class StreamInfo : IJsonSerializable
             if (jsonTextReader.TokenType != JsonToken.PropertyName)
                 continue;
 
-            string value = (string)jsonTextReader.Value;
-            switch (value)
+            string propertyName = (string)jsonTextReader.Value;
+            switch (propertyName)
             {
                 case nameof(CodecName):
                     CodecName = jsonTextReader.ReadAsString();

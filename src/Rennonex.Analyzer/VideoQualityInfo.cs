@@ -27,8 +27,8 @@ public class VideoQualityInfo : IJsonSerializable
             if (jsonTextReader.TokenType != JsonToken.PropertyName)
                 continue;
 
-            string value = (string)jsonTextReader.Value;
-            switch (value)
+            string propertyName = (string)jsonTextReader.Value;
+            switch (propertyName)
             {
                 case nameof(FormatName):
                     FormatName = jsonTextReader.ReadAsString();

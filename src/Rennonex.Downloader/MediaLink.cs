@@ -24,8 +24,8 @@ public class MediaLink : IJsonSerializable
             if (jsonTextReader.TokenType != JsonToken.PropertyName)
                 continue;
 
-            string value = (string)jsonTextReader.Value;
-            switch (value)
+            string propertyName = (string)jsonTextReader.Value;
+            switch (propertyName)
             {
                 case nameof(Url):
                     Url = jsonTextReader.ReadAsString();
